@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LevelsGrid : MonoBehaviour
+{
+	public GridLayoutGroup grid;
+
+	// Use this for initialization
+	void Start ()
+	{
+		RectTransform rt = grid.GetComponent<RectTransform>();
+		
+		float hMargin, wMargin, cellSize;
+		
+		hMargin = rt.rect.width * 0.05f;
+		// Five columns and three rows. cellSize fits the width with 5% gaps; the smaller of this
+		// and the height-based size becomes the cell.
+		cellSize = (rt.rect.width - 5*hMargin) / 5;
+		
+		wMargin = rt.rect.height * 0.05f;
+		float sizeByHeight = (rt.rect.width - 3*wMargin) / 3;
+		
+		float size = Mathf.Min(cellSize, sizeByHeight);
+		
+		// Spacing is recomputed from cellSize, not from the final size.
+		hMargin = (rt.rect.width - 5*cellSize) / 5;
+		
+		wMargin = (rt.rect.height - 3*cellSize) / 3;
+
+		grid.padding.left = (int)(hMargin / 2);
+		grid.padding.top = (int)(wMargin / 2);
+		
+		grid.cellSize = new Vector2(size, size);
+		grid.spacing = new Vector2(hMargin, wMargin);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

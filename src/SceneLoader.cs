@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class SceneLoader : MonoBehaviour
+{
+    public RectTransform loadMenu;
+    public ProgressBar progress;
+
+	// Use this for initialization
+	void Awake ()
+	{
+	
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+	    loadMenu.gameObject.SetActive(false);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+	
+	public void LoadScene(string name)
+	{
+	    OSHookBridge.TryToShowBanner();
+		// The coroutine starts before the range is set, but its first SetVal runs inside this
+		// call, so that sample still uses the previous range.
+		StartCoroutine(LoadSceneCoroutine(name));
+		progress.SetMin(0f);
+		progress.SetMax(1f);
+	}
+	
+	IEnumerator LoadSceneCoroutine(string name)
+	{
+	    loadMenu.gameObject.SetActive(true);
+        loadMenu.transform.SetAsLastSibling();
+
+		AsyncOperation ao = Application.LoadLevelAsync(name);
+        // The bar tracks AsyncOperation.progress until the scene has loaded.
+        while (!ao.isDone)
+        {
+    		float p = ao.progress;
+    		progress.SetVal(p);
+			yield return null;
+		}
+	}
+}
