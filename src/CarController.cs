@@ -40,8 +40,8 @@ public class CarController : MonoBehaviour
 
 		// Torque falls off as speed rises: at 10 m/s it is 5*1000/3, about 1667.
 		float force = 5f * motorForce / (1f + 0.2f * Mathf.Abs(speed));
-		// No drive at or above maxSpeed; reverse flips the sign after this check.
-		if (speed >= maxSpeed)
+		// No drive at or above maxSpeed, either way.
+		if (Mathf.Abs(speed) >= maxSpeed)
 			force = 0f;
 		if (reverse.reverse)
 			force = -force;

@@ -18,14 +18,14 @@ public class LevelsGrid : MonoBehaviour
 		cellSize = (rt.rect.width - 5*hMargin) / 5;
 		
 		wMargin = rt.rect.height * 0.05f;
-		float sizeByHeight = (rt.rect.width - 3*wMargin) / 3;
+		float sizeByHeight = (rt.rect.height - 3*wMargin) / 3;
 		
 		float size = Mathf.Min(cellSize, sizeByHeight);
 		
-		// Spacing is recomputed from cellSize, not from the final size.
-		hMargin = (rt.rect.width - 5*cellSize) / 5;
+		// Spacing is recomputed from the final size.
+		hMargin = (rt.rect.width - 5*size) / 5;
 		
-		wMargin = (rt.rect.height - 3*cellSize) / 3;
+		wMargin = (rt.rect.height - 3*size) / 3;
 
 		grid.padding.left = (int)(hMargin / 2);
 		grid.padding.top = (int)(wMargin / 2);

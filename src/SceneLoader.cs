@@ -28,11 +28,10 @@ public class SceneLoader : MonoBehaviour
 	public void LoadScene(string name)
 	{
 	    OSHookBridge.TryToShowBanner();
-		// The coroutine starts before the range is set, but its first SetVal runs inside this
-		// call, so that sample still uses the previous range.
-		StartCoroutine(LoadSceneCoroutine(name));
+		// The range is set first: the coroutine's first SetVal runs inside this call.
 		progress.SetMin(0f);
 		progress.SetMax(1f);
+		StartCoroutine(LoadSceneCoroutine(name));
 	}
 	
 	IEnumerator LoadSceneCoroutine(string name)
