@@ -239,7 +239,8 @@ public static class Game
 			((IPointerUpHandler)target).OnPointerUp(data);
 	}
 
-	// Moves the held pointer around the wheel's centre, at most 10 degrees a frame.
+	// Moves the held pointer around the wheel's centre, at most 10 degrees a frame, running those
+	// frames itself: none is left to run after it.
 	static int Turn(float degrees)
 	{
 		SteerController wheel = Find<SteerController>();

@@ -30,8 +30,9 @@ namespace UnityEngine
 			{
 				for (Transform t = transform; t != null; t = t.parent)
 				{
-					if (t.GetComponent<Rigidbody>() != null)
-						return t.GetComponent<Rigidbody>();
+					Rigidbody rb = t.GetComponent<Rigidbody>();
+					if (rb != null)
+						return rb;
 				}
 				return null;
 			}
@@ -123,14 +124,17 @@ namespace UnityEngine
 						continue;
 					Vector3 pa = a.transform.position, pb = b.transform.position;
 					bool overlap = (pa - pb).magnitude < a.radius + b.radius;
+					if (overlap == touching.Contains((a, b)))
+						continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					Collision collision = new Collision { contacts = new[] { new ContactPoint { point = (pa + pb) / 2 } } };
-					if (overlap && touching.Add((a, b)))
+					if (overlap)
 					{
+						touching.Add((a, b));
 						Scene.SendAll(a.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : collision);
 						Scene.SendAll(b.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? a : collision);
 					}
-					else if (!overlap && touching.Remove((a, b)) && !trigger)
+					else if (touching.Remove((a, b)) && !trigger)
 					{
 						Scene.SendAll(a.gameObject, "OnCollisionExit", collision);
 						Scene.SendAll(b.gameObject, "OnCollisionExit", collision);
