@@ -265,7 +265,8 @@ public static class Game
 		LevelIcon[] icons = select == null ? new LevelIcon[0] : select.levelsGrid.GetComponentsInChildren<LevelIcon>();
 		GameController game = Find<GameController>();
 		WinFailMenu result = Find<WinFailMenu>();
-		bool panel = result != null || Find<PauseMenu>() != null;
+		PauseMenu pause = Find<PauseMenu>();
+		bool panel = result != null || pause != null;
 		if (control == "play" && menu != null)
 			menu.Play();
 		else if (control == "exit" && prompt)
@@ -276,7 +277,7 @@ public static class Game
 			select.StartLevel(level - 1);
 		else if (control == "pause" && game != null)
 			game.Pause();
-		else if (control == "resume" && Find<PauseMenu>() != null)
+		else if (control == "resume" && pause != null)
 			game.Resume();
 		else if (control == "restart" && panel)
 			game.Restart();
