@@ -168,7 +168,8 @@ public class GameController : MonoBehaviour
 	
 	public void Resume()
 	{
-		Time.timeScale = 1;
+		// A game that has ended stays stopped under its win or fail menu.
+		Time.timeScale = winFailMenu.gameObject.activeSelf ? 0 : 1;
 		pauseMenu.gameObject.SetActive(false);
 	}
 }

@@ -37,11 +37,11 @@ public class ProgressBar : MonoBehaviour
 		if (horizontal)
 			mask.anchorMax = new Vector2(t, 1);
 		else
-			mask.anchorMax = new Vector2(0, t);
+			mask.anchorMax = new Vector2(1, t);
 		
-		// Shifts the mask so that it fills from the parent's left edge.
+		// Shifts the mask so that it fills from the parent's left edge, or its bottom edge.
 		mask.sizeDelta = new Vector2(0, 0);
-		mask.localPosition = new Vector3(mask.rect.width / 2 - parentRT.rect.width / 2, 0, 0);
+		mask.localPosition = new Vector3(mask.rect.width / 2 - parentRT.rect.width / 2, mask.rect.height / 2 - parentRT.rect.height / 2, 0);
 	}
 	
 	public void SetMax(float newMax)
