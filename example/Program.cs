@@ -187,7 +187,7 @@ public static class Game
 		carDrive.brake = Make("Brake", canvas).AddComponent<BrakeController>();
 	}
 
-	static T Find<T>() where T : UnityEngine.Object
+	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
