@@ -7,8 +7,7 @@ public class FirstScene : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-        int not1l = PlayerPrefs.GetInt("notFirstLaunch");
-        if (0 == not1l)
+        if (PlayerPrefs.GetInt("notFirstLaunch") == 0)
         {
             PlayerPrefs.SetInt("numUnlocked", 1);
             PlayerPrefs.SetInt("numScenes", 15);
