@@ -10,28 +10,28 @@ public class LevelsGrid : MonoBehaviour
 	{
 		RectTransform rt = grid.GetComponent<RectTransform>();
 		
-		float hMargin, wMargin, cellSize;
+		float hMargin, vMargin, sizeByWidth;
 		
 		hMargin = rt.rect.width * 0.05f;
-		// Five columns and three rows. cellSize fits the width with 5% gaps; the smaller of this
+		// Five columns and three rows. sizeByWidth fits the width with 5% gaps; the smaller of this
 		// and the height-based size becomes the cell.
-		cellSize = (rt.rect.width - 5*hMargin) / 5;
+		sizeByWidth = (rt.rect.width - 5*hMargin) / 5;
 		
-		wMargin = rt.rect.height * 0.05f;
-		float sizeByHeight = (rt.rect.height - 3*wMargin) / 3;
+		vMargin = rt.rect.height * 0.05f;
+		float sizeByHeight = (rt.rect.height - 3*vMargin) / 3;
 		
-		float size = Mathf.Min(cellSize, sizeByHeight);
+		float size = Mathf.Min(sizeByWidth, sizeByHeight);
 		
 		// Spacing is recomputed from the final size.
 		hMargin = (rt.rect.width - 5*size) / 5;
 		
-		wMargin = (rt.rect.height - 3*size) / 3;
+		vMargin = (rt.rect.height - 3*size) / 3;
 
 		grid.padding.left = (int)(hMargin / 2);
-		grid.padding.top = (int)(wMargin / 2);
+		grid.padding.top = (int)(vMargin / 2);
 		
 		grid.cellSize = new Vector2(size, size);
-		grid.spacing = new Vector2(hMargin, wMargin);
+		grid.spacing = new Vector2(hMargin, vMargin);
 	}
 	
 	// Update is called once per frame
