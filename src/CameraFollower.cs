@@ -7,13 +7,11 @@ public class CameraFollower : MonoBehaviour
 	
 	float dist;
 	Collider mCollider;
-	Rigidbody rb;
 
 	// Use this for initialization
 	void Start ()
 	{
-		Camera camera = GetComponent<Camera>();
-		if (camera == null)
+		if (GetComponent<Camera>() == null)
 		{
 			Destroy(this);
 			return;
@@ -68,11 +66,11 @@ public class CameraFollower : MonoBehaviour
 	{	
 		// Average all contact points so that one spot stands for the whole collision.
 		point = Vector3.zero;
-		foreach (ContactPoint point in collision.contacts)
+		foreach (ContactPoint contact in collision.contacts)
 		{
-			this.point += point.point;
+			point += contact.point;
 		}
-		this.point /= collision.contacts.Length;
+		point /= collision.contacts.Length;
 		collide = true;
 	}
 	
