@@ -22,8 +22,7 @@ public class LevelSelectScene : MonoBehaviour
 		for (int i = 0; i < unl && i < n; i++)
 		{
 			levels[i].UnLock();
-			int f = PlayerPrefs.GetInt("numStars"+(i+1));
-			levels[i].SetStars(f);
+			levels[i].SetStars(PlayerPrefs.GetInt("numStars"+(i+1)));
 		}
 		
 		if (GameController.levels == null)
@@ -55,8 +54,6 @@ public class LevelSelectScene : MonoBehaviour
 		if (l < 0 || l >= levels.Length)
 			return;
 		
-		string name = levels[l].levelName;
-        
-		loader.LoadScene(name);
+		loader.LoadScene(levels[l].levelName);
 	}
 }

@@ -43,8 +43,7 @@ public class SceneLoader : MonoBehaviour
         // The bar tracks AsyncOperation.progress until the scene has loaded.
         while (!ao.isDone)
         {
-    		float p = ao.progress;
-    		progress.SetVal(p);
+    		progress.SetVal(ao.progress);
 			yield return null;
 		}
 	}
