@@ -252,7 +252,7 @@ namespace UnityEngine
 				Scene.Each("FixedUpdate");
 				Physics.Step();
 			}
-			Time.deltaTime = 0.02f * Time.timeScale;
+			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Scene.Each("Update");
 			foreach ((MonoBehaviour owner, IEnumerator routine) in Scene.coroutines.ToArray())
 			{
